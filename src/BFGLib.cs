@@ -68,6 +68,7 @@ public class BFGLib : MonoBehaviour
 
     protected static void SendEmailIfPossible(string to, string subject, string body)
     {
+        EtceteraAndroid.showEmailComposer(to, subject, body);
     }
 
     public static void SendNewsletterRequest()

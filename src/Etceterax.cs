@@ -75,10 +75,12 @@ public class Etceterax : MonoBehaviour
 
 	protected void _AskForReview()
 	{
+		EtceteraAndroid.askForReview(m_launchCount, m_hoursBetweenPrompts, m_title.Text, m_message.Text, m_rateButton.Text, m_neverButton.Text, m_remindButton.Text, m_iTunesUrl);
 	}
 
 	protected void _AskForReviewImmediately()
 	{
+		EtceteraAndroid.askForReviewNow(m_title.Text, m_message.Text, m_rateButton.Text, m_neverButton.Text, m_remindButton.Text, m_iTunesUrl);
 	}
 
 	protected void Awake()

@@ -16,7 +16,7 @@ public class Product : ScriptableObject
 	{
 		OptionManager.StartBatching();
 		foreach(OptionSet os in m_appliedOptionSets)
-		{ OptionManager.Add(os); }
+		{ OptionManager.Add(os, OptionLayer.Global); }
 		OptionManager.EndBatching();
 	}
 	
@@ -24,7 +24,7 @@ public class Product : ScriptableObject
 	{
 		OptionManager.StartBatching();
 		foreach (OptionSet os in m_appliedOptionSets)
-		{ OptionManager.Remove(os); }
+		{ OptionManager.Remove(os, OptionLayer.Global); }
 		OptionManager.EndBatching();
 	}
 	

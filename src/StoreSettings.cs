@@ -37,6 +37,7 @@ public class StoreSettings : BuildSettings<StoreSettings>
 			if (s == m_activeStore)
 				return;
 		m_activeStore = StoreKind.AndroidGoogle;
+		return;
 		#endif
 		
 		#if UNITY_IPHONE
@@ -44,6 +45,7 @@ public class StoreSettings : BuildSettings<StoreSettings>
 			if (s == m_activeStore)
 				return;
 		m_activeStore = StoreKind.IOS;
+		return;
 		#endif
 		
 		foreach (var s in m_general)

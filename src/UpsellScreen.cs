@@ -148,7 +148,11 @@ public class UpsellScreen : MonoBehaviour
 			return;
 		}
 		
-		if (!Store.ActiveStore || Store.ActiveStore.State == Store.StoreState.Unavailable)
+		if (m_debugGUI)
+		{
+			DebugGUI();
+		}
+		else if (!Store.ActiveStore || Store.ActiveStore.State == Store.StoreState.Unavailable)
 		{
 			m_message = LocalText.Get(kStoreUnreachableError);
 			CanPurchaseGUI();

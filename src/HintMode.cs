@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a hint request would skip the puzzle now.
+/// </summary>
+public enum HintMode
+{
+	SKIP,
+	CANTSKIP
+}
