@@ -11,8 +11,8 @@ public static class PaywallExample
 	public const string kSuccessScene = "Map";
 	public const string kFailureScene = "Title";
 
-	/// <summary>Builds the title-init objects and the Paywall scene; returns the FullGame option.</summary>
-	public static OptionBool Build(string dataPath)
+	/// <summary>Builds the title-init objects and the Paywall scene; returns its UpsellScreen.</summary>
+	public static UpsellScreen Build(string dataPath)
 	{
 		Application.persistentDataPath = dataPath;
 		Host.AddResource("Build Settings/StoreSettings", Host.Create<StoreSettings>("StoreSettings", "m_activeStore", StoreSettings.StoreKind.IOS));
@@ -40,8 +40,7 @@ public static class PaywallExample
 		rects.notNowRect = new UpsellScreenRects.StyledRect { rect = new Rect(312f, 520f, 190f, 60f), style = "button" };
 		rects.alreadyPaidRect = new UpsellScreenRects.StyledRect { rect = new Rect(522f, 520f, 190f, 60f), style = "button" };
 		rects.waitIconRect = new Rect(480f, 400f, 64f, 64f);
-		Host.Spawn<UpsellScreen>("Upsell Screen", "m_rects", rects, "m_provides", new[] { fullGame }, "m_waitIcon", new Texture2D(64, 64) { name = "wait icon" });
-		return fullGame;
+		return Host.Spawn<UpsellScreen>("Upsell Screen", "m_rects", rects, "m_provides", new[] { fullGame }, "m_waitIcon", new Texture2D(64, 64) { name = "wait icon" });
 	}
 
 	/// <summary>Clicks a control on the screen, then runs the frames that the store takes to answer.</summary>

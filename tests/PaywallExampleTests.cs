@@ -6,7 +6,8 @@ public class PaywallExampleTests : EngineTest
 	[Fact]
 	public void PurchaseNow_StoreAnswersUnpaid_ShowsFailureTextAndFullGameStaysOff()
 	{
-		OptionBool fullGame = PaywallExample.Build(DataPath);
+		PaywallExample.Build(DataPath);
+		OptionBool fullGame = UpsellScreen.ExitRequirements[0];
 		Host.RunFrame();
 
 		PaywallExample.Click(UpsellScreen.kPurchaseNow);
