@@ -48,28 +48,27 @@ public class OptionManagerTests : EngineTest
 	}
 
 	[Fact]
-	public void Add_HighestVisiblePriorityDecides_HigherLayerWinsTies_UntouchedGoesToDefault()
+	public void Add_HighestVisiblePriorityDecides_HigherLayerHidesTies_UntouchedGoesToDefault()
 	{
 		OptionSet low = NewSet("Low", 1f, m_option, false);
 		OptionSet high = NewSet("High", 2f, m_option, true);
-		OptionSet tie = NewSet("Tie", 1f, m_option, true);
-		SpawnOptionManager(low, high, tie);
+		OptionSet other = NewSet("Other", 1f, NewOption("Other"), true);
+		SpawnOptionManager(low, high, other);
 
 		OptionManager.Add(high, OptionLayer.Build);
-		OptionManager.Add(low, OptionLayer.Profile);
+		OptionManager.Add(low, OptionLayer.Global);
 		Assert.True(m_option.Value);
 		Assert.Same(high.m_setters[0], OptionManager.GetPrioritySetter(m_option));
-
 		OptionManager.Remove(high, OptionLayer.Build);
 		Assert.False(m_option.Value);
-		OptionManager.Add(tie, OptionLayer.Global);
-		Assert.False(m_option.Value);
-		OptionManager.Remove(low, OptionLayer.Profile);
-		Assert.True(m_option.Value);
 
-		OptionManager.Add(low, OptionLayer.Global);
-		Assert.False(IsActive(tie, OptionLayer.Global));
+		OptionManager.Add(other, OptionLayer.Profile);
+		Assert.True(m_option.Value);
+		OptionManager.Add(low, OptionLayer.Profile);
+		Assert.False(IsActive(other, OptionLayer.Profile));
 		Assert.False(m_option.Value);
+
+		OptionManager.Remove(low, OptionLayer.Profile);
 		OptionManager.Remove(low, OptionLayer.Global);
 		Assert.Null(OptionManager.GetPrioritySetter(m_option));
 		Assert.True(m_option.Value);
@@ -95,6 +94,7 @@ public class OptionManagerTests : EngineTest
 		OptionManager.EndBatching();
 
 		Assert.False(m_option.Value);
+		OptionManager.Remove(alsoOff, OptionLayer.Build);
 		Assert.Equal(1, heard.Calls);
 		Assert.Equal(0, gone.Calls);
 	}
