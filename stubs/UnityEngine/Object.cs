@@ -115,12 +115,12 @@ namespace UnityEngine
         /// <summary>No children here, so this sets the object itself; deactivating calls OnDisable.</summary>
         public void SetActiveRecursively(bool state)
         {
-            if (activeSelf == state)
-                return;
+            bool disabling = activeSelf && !state;
             activeSelf = state;
-            foreach (Component c in m_components.ToArray())
-                if (c is MonoBehaviour && c)
-                    Host.Call((MonoBehaviour)c, state ? "OnEnable" : "OnDisable");
+            if (disabling)
+                foreach (Component c in m_components.ToArray())
+                    if (c is MonoBehaviour mb && mb)
+                        Host.Call(mb, "OnDisable");
         }
     }
 
