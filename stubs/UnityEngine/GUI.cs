@@ -67,14 +67,10 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        /// <summary>Blank: nothing is drawn.</summary>
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
-
-        public int width { get; private set; }
-        public int height { get; private set; }
 
         static Texture2D s_white;
 
