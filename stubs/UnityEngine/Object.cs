@@ -38,6 +38,7 @@ namespace UnityEngine
         {
             if (!obj)
                 return;
+            Host.s_objects.Remove(obj);
             if (obj is GameObject go)
             {
                 go.m_destroyed = true;
