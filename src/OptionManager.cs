@@ -419,7 +419,11 @@ public class OptionManager : MonoBehaviour, IProfileData
             m_allOptionSetsByName[m_masterSetList[i].name] = m_masterSetList[i];
             for (int j = 0; j < m_masterSetList[i].m_setters.Length; ++j)
             {
-                m_allOptions.Add(m_masterSetList[i].m_setters[j].Relevant());
+                Option relevant = m_masterSetList[i].m_setters[j].Relevant();
+                if (relevant != null)
+                {
+                    m_allOptions.Add(relevant);
+                }
             }
         }
 

@@ -215,7 +215,7 @@ public class UpsellScreen : MonoBehaviour
 		if (m_message != null)
 			GUI.Label(m_rects.statusTextRect.rect, m_message, m_rects.statusTextRect.style);
 		
-		if (GUI.Button(m_rects.alreadyPaidRect.rect, LocalText.Get(kAlreadyPaid), m_rects.alreadyPaidRect.style))
+		if (GUI.Button(m_rects.alreadyPaidRect.rect, LocalText.Get(kAlreadyPaid), m_rects.alreadyPaidRect.style) && Store.ActiveStore)
 		{
 			Store.ActiveStore.RestoreTransactions();
 		}

@@ -37,7 +37,7 @@ public class OptionManagerTests : EngineTest
 		Host.AddResource("Build Settings/BuildLayerOptions", Host.Create<BuildLayerOptions>("BuildLayerOptions", "m_optionSets", new[] { byBuild }));
 		File.WriteAllLines(OptionManager.GlobalFilePath, new[] { "Global", "Missing" });
 
-		Host.Spawn<OptionManager>("_Option Manager", "m_defaultBuildLayer", new[] { byDefault }, "m_masterSetList", new[] { byDefault, byBuild, global, NewSet("Default", 4f, m_option, true) });
+		Host.Spawn<OptionManager>("_Option Manager", "m_defaultBuildLayer", new[] { byDefault }, "m_masterSetList", new[] { byDefault, byBuild, global, NewSet("Default", 4f, m_option, true), NewSet("Unassigned", 5f, null, true) });
 
 		Assert.True(Logged("Error: Duplicate option set name: Default"));
 		Assert.True(Logged("Error: No Option Set found with name Missing"));

@@ -39,7 +39,7 @@ public class UpsellScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void Screen_ShowsWaitingWhileTheStoreWaits_AndUnreachableWithTheButtonsWhenUnavailable()
+	public void Screen_ShowsWaitingWhileTheStoreWaits_AndUnreachableWithTheButtonsWhenUnavailableOrMissing()
 	{
 		ShowPaywall();
 
@@ -54,6 +54,10 @@ public class UpsellScreenTests : EngineTest
 		PaywallExample.Click(UpsellScreen.kAlreadyPaid);
 		Assert.True(Shown(UpsellScreen.kStoreUnreachableError));
 		Assert.True(Shown(UpsellScreen.kPurchaseNow));
+
+		typeof(Store).GetProperty("ActiveStore").SetValue(null, null);
+		PaywallExample.Click(UpsellScreen.kAlreadyPaid);
+		Assert.True(Shown(UpsellScreen.kStoreUnreachableError));
 	}
 
 	[Fact]
