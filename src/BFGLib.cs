@@ -89,15 +89,15 @@ public class BFGLib : MonoBehaviour
         string SUBJECT = GetString(TELL_A_FRIEND_SUBJECT);
         string BODY = GetString(TELL_A_FRIEND_BODY);
         string URL = GetString(TELL_A_FRIEND_URL);
-        string CCFIEND = GetString(TELL_A_FRIEND_CONCAT_NAME);
-        string HFIEND = GetString(TELL_A_FRIEND_HYPH_NAME);
-        Debug.Log(APP_NAME + "\n" + APP_ID + "\n" + SUBJECT + "\n" + BODY + "\n" + URL + "\n" + CCFIEND + "\n" + HFIEND);
+        string CONCAT_NAME = GetString(TELL_A_FRIEND_CONCAT_NAME);
+        string HYPH_NAME = GetString(TELL_A_FRIEND_HYPH_NAME);
+        Debug.Log(APP_NAME + "\n" + APP_ID + "\n" + SUBJECT + "\n" + BODY + "\n" + URL + "\n" + CONCAT_NAME + "\n" + HYPH_NAME);
         // The URL's own placeholders are filled before it is spliced into the body, so the body
         // receives a finished link.
         SUBJECT = SUBJECT.Replace("BFGRATING_APP_NAME", APP_NAME);
         BODY = BODY.Replace("BFGRATING_APP_NAME", APP_NAME);
-        URL = URL.Replace("TELL_A_FRIEND_CONCAT_NAME", CCFIEND);
-        URL = URL.Replace("TELL_A_FRIEND_HYPH_NAME", HFIEND);
+        URL = URL.Replace("TELL_A_FRIEND_CONCAT_NAME", CONCAT_NAME);
+        URL = URL.Replace("TELL_A_FRIEND_HYPH_NAME", HYPH_NAME);
         URL = URL.Replace("BFGRATING_APP_ID", APP_ID);
         BODY = BODY.Replace("TELL_A_FRIEND_URL", URL);
         SendEmailIfPossible(string.Empty, SUBJECT, BODY);
