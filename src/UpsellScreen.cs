@@ -174,7 +174,7 @@ public class UpsellScreen : MonoBehaviour
 		GUI.Label(m_rects.statusTextRect.rect, LocalText.Get(kWaitingForStore), m_rects.statusTextRect.style);
 		Rect r = m_rects.waitIconRect;
 		
-		GUIUtility.RotateAroundPivot(-Time.time * 300.0f , (Vector2)(GUI.matrix*(Vector4)new Vector2(r.x +r.width/2, r.y +r.height/2)));
+		GUIUtility.RotateAroundPivot(-Time.time * 300.0f , GUI.matrix*new Vector2(r.x +r.width/2, r.y +r.height/2));
 		r = new Rect(m_rects.waitIconRect);
 		if (SystemGUI.ResolutionRatio.x < SystemGUI.ResolutionRatio.y)
 		{
@@ -243,7 +243,7 @@ public class UpsellScreen : MonoBehaviour
 		GUI.Label(m_rects.statusTextRect.rect, LocalText.Get(kStoreUnreachableError), m_rects.statusTextRect.style);
 
 		Rect r = m_rects.waitIconRect;
-		GUIUtility.RotateAroundPivot(-Time.time * 300.0f , (Vector2)(GUI.matrix*(Vector4)new Vector2(r.x +r.width/2, r.y +r.height/2)));
+		GUIUtility.RotateAroundPivot(-Time.time * 300.0f , GUI.matrix*new Vector2(r.x +r.width/2, r.y +r.height/2));
 		r = new Rect(m_rects.waitIconRect);
 		if (SystemGUI.ResolutionRatio.x < SystemGUI.ResolutionRatio.y)
 		{
