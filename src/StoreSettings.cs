@@ -27,7 +27,7 @@ public class StoreSettings : BuildSettings<StoreSettings>
 
 	protected static StoreKind[] m_android = new StoreKind[] {StoreKind.None, StoreKind.AndroidGoogle, StoreKind.KindleFire};
 	protected static StoreKind[] m_ios = new StoreKind[] {StoreKind.None, StoreKind.IOS};
-	protected static StoreKind[] m_general = new StoreKind[1];
+	protected static StoreKind[] m_general = new StoreKind[] {StoreKind.None};
 
 	#if UNITY_EDITOR
 	protected void OnValidate()
